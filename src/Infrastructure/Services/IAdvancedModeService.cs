@@ -1,0 +1,27 @@
+using PRIRIREX.Remote.Enums;
+using System;
+
+namespace PRIRIREX.Remote.Infrastructure.Services
+{
+    public class AdvancedModeStatusChangedEventArgs : EventArgs
+    {
+    }
+
+    /// <summary>
+    /// Advanced mode is unlocked by answering a displayed numeric challenge.
+    /// </summary>
+    public interface IAdvancedModeService
+    {
+        AdvancedModeStatus Status { get; }
+
+        uint GetNumberToDisplay();
+
+        /// <summary>
+        /// Returns whether the entry answered the challenge shown by GetNumberToDisplay.
+        /// </summary>
+        bool SubmitUserEntry(uint entry);
+
+        event EventHandler<AdvancedModeStatusChangedEventArgs> StatusChanged;
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace PRIRIREX.Remote.ViewModels
+{
+    public class DialPadViewModel
+    {
+        public object ParentViewModel { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PRIRIREX.Remote.ViewModels
+{
+    public class ExpandedDisplayViewModel
+    {
+        public object ParentViewModel { get; set; }
+    }
+}
