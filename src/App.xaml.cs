@@ -86,6 +86,8 @@ namespace PRIRIREX.Remote
             SimpleIoc.Default.RegisterOnce<IAdvancedModeService, AdvancedModeService>();
 
             SimpleIoc.Default.RegisterOnce<IPreferencesService, PreferencesService>();
+
+            SimpleIoc.Default.RegisterOnce<IBluetoothService, BluetoothService>();
         }
 
         private void SetRootPage()

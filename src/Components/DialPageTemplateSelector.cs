@@ -1,4 +1,3 @@
-using PRIRIREX.Remote.Resources;
 using PRIRIREX.Remote.ViewModels;
 using Xamarin.Forms;
 

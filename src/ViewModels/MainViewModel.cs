@@ -136,7 +136,7 @@ namespace PRIRIREX.Remote.ViewModels
         public async Task AttemptDeviceConnection()
         {
             var bluetoothStatus = await bluetoothService.ValidatePermissionsEnabled();
-            if (bluetoothStatus == BluetoothStatus.On)
+            if (bluetoothStatus == BluetoothStatus.Available)
             {
                 bluetoothService.StartConnecting();
             }

@@ -3,10 +3,6 @@ using System;
 
 namespace PRIRIREX.Remote.Infrastructure.Services
 {
-    public class AdvancedModeStatusChangedEventArgs : EventArgs
-    {
-    }
-
     /// <summary>
     /// Advanced mode is unlocked by answering a displayed numeric challenge.
     /// </summary>

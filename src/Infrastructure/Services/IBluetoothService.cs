@@ -4,22 +4,6 @@ using System.Threading.Tasks;
 
 namespace PRIRIREX.Remote.Infrastructure.Services
 {
-    public class BluetoothServiceEventArgs : EventArgs
-    {
-        public BluetoothServiceEventType Type { get; set; }
-        /// <summary>
-        /// Each of these is set only for its matching event Type; others stay null.
-        /// </summary>
-        public int? SignalStrength { get; set; }
-        public bool? Connected { get; set; }
-        public string Response { get; set; }
-    }
-
-    public class BluetoothAdapterStatusEventArgs : EventArgs
-    {
-        public BluetoothStatus Status { get; set; }
-    }
-
     /// <summary>
     /// Connection, permission checks and sending for the remote link; results arrive through
     /// events, not return values.
