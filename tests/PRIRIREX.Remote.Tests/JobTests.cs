@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using PRIRIREX.Remote.Enums;
+using PRIRIREX.Remote.Infrastructure.Services;
+using PRIRIREX.Remote.ViewModels;
 using Plugin.BLE.Abstractions;
 using Xamarin.Forms;
 using Xunit;
@@ -20,6 +24,69 @@ namespace PRIRIREX.Remote.Tests
                 Assert.Equal(DeviceState.Connected, session.Key.State);
                 Assert.False(session.Banner.IsVisible);
             }
+        }
+
+        [Fact]
+        public void BannerSaysBluetoothIsOffAndNoScanStarts()
+        {
+            using (var session = new AppSession(BluetoothState.Off))
+            {
+                Assert.Equal(BluetoothStatus.NotEnabled, ((MainViewModel)session.MainPage.BindingContext).AdapterStatus);
+                Assert.True(session.Banner.IsVisible);
+                Assert.Equal("Bluetooth is turned off.", ((Label)session.Banner.Children.Single()).Text);
+                Assert.Null(session.ConnectionStatus.Text);
+                Assert.Equal(DeviceState.Disconnected, session.Key.State);
+            }
+        }
+
+        [Fact]
+        public void PauseClosesTheLinkAndResumeConnectsAgain()
+        {
+            using (var session = new AppSession())
+            {
+                session.WaitForLink();
+                session.Send("AppPaused");
+                Assert.Equal(DeviceState.Disconnected, session.Key.State);
+
+                var statuses = new List<string>();
+                session.ConnectionStatus.PropertyChanged += (sender, e) => statuses.Add(session.ConnectionStatus.Text);
+                session.Send("AppResume");
+                AppSession.WaitUntil(() => statuses.Contains("Connected -60dB"));
+                Assert.Equal(new[] { "Searching...", "Connected...", "Connected -60dB" }, statuses.Distinct());
+            }
+        }
+
+        [Fact]
+        public void LinkLostShowsReconnectingAndClearsTheDisplay()
+        {
+            using (var session = new AppSession())
+            {
+                session.WaitForLink();
+                var dialPad = session.DialPad;
+                session.Key.Notify("bottom\rtop");
+                Assert.Equal("top", dialPad.TopDisplayText);
+
+                session.Key.TakeOutOfRange();
+
+                Assert.Equal("Disconnected. Reconnecting...", session.ConnectionStatus.Text);
+                Assert.True(string.IsNullOrWhiteSpace(dialPad.TopDisplayText));
+                Assert.True(string.IsNullOrWhiteSpace(dialPad.BottomDisplayText));
+            }
+        }
+
+        [Fact]
+        public void RecentCodesOutlastARestart()
+        {
+            using (var session = new AppSession())
+            {
+                var history = GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<ICodeHistoryService>();
+                history.SaveUsedCode("*21#");
+                history.SaveUsedCode("*12#");
+            }
+
+            var afterRestart = new CodeHistoryService(new PreferencesService(), new RemoteService());
+            Assert.Equal(new[] { "*12#", "*21#" }, afterRestart.LastUsedCodes().Select(code => code.Code));
+            Assert.False(new PreferencesService().IsAdvancedModeEnabled);
         }
     }
 }

@@ -99,6 +99,7 @@ namespace PRIRIREX.Remote.Infrastructure.Services
             {
                 adapter = CrossBluetoothLE.Current.Adapter;
                 adapter.DeviceDiscovered += HandleDeviceDiscovered;
+                adapter.DeviceConnectionLost += (sender, e) => HandleDisconnect();
             }
 
             DispatchConnectionUpdate("Searching...");
