@@ -76,8 +76,11 @@ namespace PRIRIREX.Remote.Tests
         public IEnumerable<View> FooterViews =>
             ((Grid)Find<Footer>().Content).Children;
 
-        public static void Tap(View view) =>
-            ((TapGestureRecognizer)view.GestureRecognizers.Single()).Command.Execute(null);
+        public static void Tap(View view)
+        {
+            var tap = (TapGestureRecognizer)view.GestureRecognizers.Single();
+            tap.Command.Execute(tap.CommandParameter);
+        }
 
         public static void Press(Button button) => button.Command.Execute(button.CommandParameter);
 
@@ -97,6 +100,22 @@ namespace PRIRIREX.Remote.Tests
             }
             return null;
         }
+
+        /// <summary>
+        /// Presses each key on the dial pad and waits until the key has received it.
+        /// </summary>
+        public void Dial(DialPad dialPad, params string[] keys)
+        {
+            foreach (var key in keys)
+            {
+                var written = Key.Written.Count;
+                Press(dialPad.Descendants().OfType<Button>().Single(button => button.Text == key));
+                WaitUntil(() => Key.Written.Count > written);
+            }
+        }
+
+        public static string[] Lines(View display) =>
+            display.Descendants().OfType<Label>().Select(label => label.Text).ToArray();
 
         public T Find<T>() where T : Element => MainPage.Descendants().OfType<T>().First();
 
