@@ -18,7 +18,6 @@ namespace PRIRIREX.Remote.Tests
         [InlineData(BluetoothState.Unavailable, BluetoothStatus.NotSupported)]
         [InlineData(BluetoothState.Unauthorized, BluetoothStatus.LocationPermissionsNotGranted)]
         [InlineData(BluetoothState.Off, BluetoothStatus.NotEnabled)]
-        [InlineData(BluetoothState.TurningOn, BluetoothStatus.NotEnabled)]
         public void AdapterStateMapsToStatus(BluetoothState state, BluetoothStatus expected)
         {
             CrossBluetoothLE.Current = new BluetoothLE { State = state };

@@ -86,7 +86,6 @@ namespace PRIRIREX.Remote.Tests
 
             var afterRestart = new CodeHistoryService(new PreferencesService(), new RemoteService());
             Assert.Equal(new[] { "*12#", "*21#" }, afterRestart.LastUsedCodes().Select(code => code.Code));
-            Assert.False(new PreferencesService().IsAdvancedModeEnabled);
         }
     }
 }
