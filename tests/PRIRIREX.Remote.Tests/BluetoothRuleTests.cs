@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Plugin.BLE;
 using Plugin.BLE.Abstractions;
 using PRIRIREX.Remote.Converters;
@@ -18,11 +19,11 @@ namespace PRIRIREX.Remote.Tests
         [InlineData(BluetoothState.Unavailable, BluetoothStatus.NotSupported)]
         [InlineData(BluetoothState.Unauthorized, BluetoothStatus.LocationPermissionsNotGranted)]
         [InlineData(BluetoothState.Off, BluetoothStatus.NotEnabled)]
-        public void AdapterStateMapsToStatus(BluetoothState state, BluetoothStatus expected)
+        public async Task AdapterStateMapsToStatus(BluetoothState state, BluetoothStatus expected)
         {
             CrossBluetoothLE.Current = new BluetoothLE { State = state };
 
-            Assert.Equal(expected, new BluetoothService().ValidatePermissionsEnabled().Result);
+            Assert.Equal(expected, await new BluetoothService().ValidatePermissionsEnabled());
         }
 
         [Theory]
