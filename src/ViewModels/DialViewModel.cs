@@ -114,7 +114,7 @@ namespace PRIRIREX.Remote.ViewModels
                 BottomDisplayText = string.Empty;
             }
 
-            userIsTyping = keyValue != "#";
+            userIsTyping = keyValue != "#" && keyValue != "\r";
             BottomDisplayText += keyValue;
             bluetoothService.Send(keyValue);
 

@@ -42,6 +42,10 @@ namespace PRIRIREX.Remote.Tests
 
                 Assert.Contains("Error Engineering Mode required for Double ** Functions.", session.Alerts.ToString());
                 Assert.Equal(new[] { "*", "\r" }, session.Key.Written);
+
+                session.Dial(session.DialPad, "*", "1", "2", "#");
+                Assert.Equal("*12#", AppSession.Lines(session.DialPad)[1]);
+                Assert.Equal("*12#", SimpleIoc.Default.GetInstance<ICodeHistoryService>().LastUsedCodes().First().Code);
             }
         }
 
