@@ -106,7 +106,8 @@ namespace Plugin.BLE
     }
 
     /// <summary>
-    /// The adapter: a scan reports each peripheral in range, and connects only to those.
+    /// The adapter: a scan reports each peripheral in range, and connects only to those. Like a
+    /// radio, it cannot scan while Bluetooth is off.
     /// </summary>
     class Radio : IAdapter
     {
@@ -118,6 +119,10 @@ namespace Plugin.BLE
 
         public Task StartScanningForDevicesAsync()
         {
+            if (CrossBluetoothLE.Current.State != BluetoothState.On)
+            {
+                throw new InvalidOperationException("Bluetooth is off; the radio cannot scan.");
+            }
             IsScanning = true;
             foreach (var peripheral in InRange())
             {

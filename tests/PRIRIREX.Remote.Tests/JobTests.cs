@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Plugin.BLE;
 using PRIRIREX.Remote.Enums;
 using PRIRIREX.Remote.Infrastructure.Services;
 using PRIRIREX.Remote.ViewModels;
@@ -66,11 +67,22 @@ namespace PRIRIREX.Remote.Tests
                 session.Key.Notify("bottom\rtop");
                 Assert.Equal("top", dialPad.TopDisplayText);
 
+                var statuses = new List<string>();
+                session.ConnectionStatus.PropertyChanged += (sender, e) => statuses.Add(session.ConnectionStatus.Text);
+                var spare = new Peripheral("PRIRIREX_BT_Key 2", -70, BluetoothServiceBase.UuidSmcService, BluetoothServiceBase.UuidSmcData);
+                spare.PutInRange();
                 session.Key.TakeOutOfRange();
 
-                Assert.Equal("Disconnected. Reconnecting...", session.ConnectionStatus.Text);
+                Assert.Equal("Disconnected. Reconnecting...", statuses.First());
                 Assert.True(string.IsNullOrWhiteSpace(dialPad.TopDisplayText));
                 Assert.True(string.IsNullOrWhiteSpace(dialPad.BottomDisplayText));
+                AppSession.WaitUntil(() => statuses.Contains("Connected -70dB"));
+                Assert.Equal(new[] { "Disconnected. Reconnecting...", "Searching...", "Connected...", "Connected -70dB" }, statuses.Distinct());
+
+                // Turning Bluetooth off drops the link, and the scan that follows cannot start.
+                CrossBluetoothLE.Current.State = BluetoothState.Off;
+                spare.TakeOutOfRange();
+                AppSession.WaitUntil(() => statuses.Last() == "Searching...");
             }
         }
 

@@ -47,8 +47,8 @@ namespace PRIRIREX.Remote.Infrastructure.Services
         #region Function
         public BluetoothServiceBase()
         {
-            // Every tick rechecks permissions and the signal strength, and stops itself once the
-            // device reports Disconnected.
+            // Every tick rechecks permissions and the signal strength, and once the device reports
+            // Disconnected it stops itself and hands over to HandleDisconnect, which scans again.
             connectionTimer.Elapsed += async (sender, e) =>
             {
                 CurrentBluetoothStatus = await ValidatePermissionsEnabled();
@@ -57,16 +57,24 @@ namespace PRIRIREX.Remote.Infrastructure.Services
                 if (connectedDevice?.State == Plugin.BLE.Abstractions.DeviceState.Disconnected)
                 {
                     connectionTimer.Stop();
+                    HandleDisconnect();
                 }
             };
         }
         public void StartConnecting()
         {
             // Scanning runs on a separate thread so the caller returns at once; it can be called
-            // again because StartScanning checks IsScanning first.
+            // again because StartScanning checks IsScanning first. A scan that cannot start (Bluetooth
+            // off) is dropped, as a failed send is, rather than ending the app.
             new System.Threading.Thread(new System.Threading.ThreadStart(async () =>
             {
-                await StartScanning();
+                try
+                {
+                    await StartScanning();
+                }
+                catch (Exception)
+                {
+                }
             })).Start();
         }
         public abstract Task<BluetoothStatus> ValidatePermissionsEnabled();
@@ -93,13 +101,16 @@ namespace PRIRIREX.Remote.Infrastructure.Services
         {
             // Touching Current first makes sure the plugin is set up before its Adapter is used.
             var _ = CrossBluetoothLE.Current;
-            // The handler is attached only while adapter is null; CloseConnection clears adapter,
-            // so the next scan attaches a fresh handler to the adapter it gets.
+            // The handlers are attached only while adapter is null; CloseConnection clears adapter,
+            // so the next scan fetches the shared adapter again, first detaching the handlers it
+            // already holds so that each runs once.
             if (adapter == null)
             {
                 adapter = CrossBluetoothLE.Current.Adapter;
+                adapter.DeviceDiscovered -= HandleDeviceDiscovered;
                 adapter.DeviceDiscovered += HandleDeviceDiscovered;
-                adapter.DeviceConnectionLost += (sender, e) => HandleDisconnect();
+                adapter.DeviceConnectionLost -= HandleDeviceConnectionLost;
+                adapter.DeviceConnectionLost += HandleDeviceConnectionLost;
             }
 
             DispatchConnectionUpdate("Searching...");
@@ -171,7 +182,11 @@ namespace PRIRIREX.Remote.Infrastructure.Services
             catch (Exception)
             { }
         }
-        private void HandleDisconnect()
+        private void HandleDeviceConnectionLost(object sender, Plugin.BLE.Abstractions.EventArgs.DeviceErrorEventArgs e)
+        {
+            HandleDisconnect();
+        }
+        private async void HandleDisconnect()
         {
             Updated(this, new BluetoothServiceEventArgs(BluetoothServiceEventType.ConnectionStatus, "Disconnected. Reconnecting..."));
             // Sends a blank line with a carriage return as the device response, so the view shows
@@ -179,11 +194,13 @@ namespace PRIRIREX.Remote.Infrastructure.Services
             DispatchDeviceResponseUpdate(" \r ");
             try
             {
-                CloseConnection();
+                await CloseConnection();
             }
             catch
             {
             }
+            // Scans again, so the key is connected once it is back in range.
+            StartConnecting();
         }
         private void DispatchConnectionUpdate(string responseText)
         {
@@ -264,8 +281,8 @@ namespace PRIRIREX.Remote.Infrastructure.Services
             await CrossBluetoothLE.Current.Adapter.DisconnectDeviceAsync(connectedDevice);
             connectionTimer.Stop();
             connectionTimer.Enabled = false;
-            // Clearing adapter makes the next StartScanning fetch it again and hook up the
-            // discovery handler again.
+            // Clearing adapter makes the next StartScanning fetch it again and hook up its handlers
+            // again.
             adapter = null;
             connectedDevice = null;
             service = null;
