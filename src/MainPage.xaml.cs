@@ -117,6 +117,7 @@ namespace PRIRIREX.Remote
 
     public async Task GoBack(View view)
     {
+      var tcs = new TaskCompletionSource<object>();
       var currentView = ViewContainer.Children.Last();
       // The container must hold at least two views, the one leaving and the one it returns to.
       var nextCurrentView = ViewContainer.Children[ViewContainer.Children.Count - 2];
@@ -146,7 +147,11 @@ namespace PRIRIREX.Remote
       Animation animBar = GetAnimationIcon(nextCurrentView);
       slideAnimation.Add(0, 1, animBar);
 
-      slideAnimation.Commit(this, "Navigation", 16, 250, null);
+      slideAnimation.Commit(this, "Navigation", 16, 250, null, (a, b) => {
+        tcs.SetResult(null);
+      });
+
+      await tcs.Task;
     }
 
     public async Task LoadModalView(View view)
