@@ -43,8 +43,6 @@ namespace PRIRIREX.Remote.Infrastructure.Services
 
         public void NavigateTo(AppPages pageKey)
         {
-            // The call below tracks the same event again, so each navigation is logged twice.
-            Analytics.TrackEvent($"NavigateTo:{pageKey}");
             NavigateTo(pageKey, null);
         }
 
