@@ -92,12 +92,12 @@ namespace PRIRIREX.Remote
         layout.Children.Add(view);
 
         var currentY = view.TranslationY;
-        var offSset = layout.Height;
+        var offset = layout.Height;
 
         var slideInpage = new Animation(
           (d) =>
           {
-            view.TranslationY = currentY - (offSset * d);
+            view.TranslationY = currentY - (offset * d);
 
           }
           , 0, 1, Easing.CubicOut);

@@ -54,7 +54,7 @@ namespace PRIRIREX.Remote.Infrastructure.Services
         public List<RemoteCode> GetAdvancedCodes() => AdvancedCodes;
         #endregion
 
-        #region Peroperties
+        #region Properties
         private List<RemoteCode> Codes { get; }
         private List<RemoteCode> AdvancedCodes { get; }
         #endregion
